@@ -184,6 +184,7 @@ public class gameServicesManager :  OnStateLoadedListener
 		// The buffer is sized for two bytes per char to match the Unicode decoding in
 		// OnStateLoaded.
 		byte[] dataInByteFormat = new byte[dataToBeSaved.Length * sizeof(char)];
+		System.Buffer.BlockCopy(dataToBeSaved.ToCharArray(), 0, dataInByteFormat, 0, dataInByteFormat.Length);
 		int saveSlot = 0;
 		
 		
