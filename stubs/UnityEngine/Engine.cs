@@ -172,9 +172,7 @@ namespace UnityEngine
 			Broadcast("Update");
 			Broadcast("LateUpdate");
 			foreach (Rigidbody body in Components<Rigidbody>())
-			{
 				body.transform.position += body.velocity * Time.deltaTime;
-			}
 			Contacts();
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			Input.touches = new Touch[0];
